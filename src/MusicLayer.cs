@@ -87,7 +87,8 @@ public class MusicLayer : MonoBehaviour
             {
         
                 GetComponent<AudioSource>().volume = 1;
-                myFilter.cutoffFrequency = 5000.0f;
+                // Takes the cutoff that CutoffEffect sets; Start copies the filter's 5000 Hz into it.
+                myFilter.cutoffFrequency = fFrequencyCutoff;
             }
             else
             {
