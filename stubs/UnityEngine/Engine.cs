@@ -94,10 +94,13 @@ namespace UnityEngine
 
             // Objects made by a Start start in the same frame.
             MonoBehaviour[] newBehaviours;
-            while ((newBehaviours = Object.FindObjectsOfType<MonoBehaviour>().Where(b => started.Add(b)).ToArray()).Length > 0)
+            while ((newBehaviours = Object.FindObjectsOfType<MonoBehaviour>().Where(b => !started.Contains(b)).ToArray()).Length > 0)
             {
                 foreach (MonoBehaviour behaviour in newBehaviours)
+                {
+                    started.Add(behaviour);
                     behaviour.Message("Start");
+                }
             }
 
             // Two colliders overlap when their objects are at most the sum of their radii apart; a
