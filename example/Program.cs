@@ -214,15 +214,19 @@ public static class Program
             shown.Add(obj);
             string sReadout = obj.name + " at " + transform.position;
             if (obj.renderer != null)
-                sReadout += ", texture " + Name(obj.renderer.material.mainTexture) + " scale " + obj.renderer.material.mainTextureScale
-                    + " offset " + obj.renderer.material.mainTextureOffset;
+            {
+                Material material = obj.renderer.material;
+                sReadout += ", texture " + Name(material.mainTexture) + " scale " + material.mainTextureScale + " offset " + material.mainTextureOffset;
+            }
             AudioSource source = obj.GetComponent<AudioSource>();
             if (source != null)
                 sReadout += ", clip " + Name(source.clip) + (source.isPlaying ? " playing at volume " + source.volume.ToString("0.00") : " stopped");
-            if (obj.GetComponent<AudioLowPassFilter>() != null)
-                sReadout += ", cutoff " + obj.GetComponent<AudioLowPassFilter>().cutoffFrequency.ToString("0") + " Hz";
-            if (obj.GetComponent<Graphic>() != null)
-                sReadout += ", alpha " + obj.GetComponent<Graphic>().color.a.ToString("0.00");
+            AudioLowPassFilter filter = obj.GetComponent<AudioLowPassFilter>();
+            if (filter != null)
+                sReadout += ", cutoff " + filter.cutoffFrequency.ToString("0") + " Hz";
+            Graphic graphic = obj.GetComponent<Graphic>();
+            if (graphic != null)
+                sReadout += ", alpha " + graphic.color.a.ToString("0.00");
 
             if (!lastReadouts.TryGetValue(obj, out string sLast) || sLast != sReadout)
                 Console.WriteLine("  " + sReadout);
