@@ -18,8 +18,10 @@ public class DeskTrigger : InteractionObject
 	
 	// Update is called once per frame
 	void Update () {
-        // Cleared every frame so trigger callbacks within the same frame can only push once.
+        // Cleared every frame, then the release is checked here: it lasts one frame, which may
+        // have no physics step to send OnTriggerStay.
         bOnlyOnce = false;
+        HandleInteraction();
 	}
 
     public override void OnTriggerEnter(Collider col)
@@ -29,7 +31,6 @@ public class DeskTrigger : InteractionObject
     public override void OnTriggerStay(Collider col)
     {
         SetPlayerObject(col);// redunndancy
-        HandleInteraction();
     }
     public override  void OnTriggerExit(Collider col)
     {

@@ -23,8 +23,10 @@ public class InteractionObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Resets the once-per-frame guard so repeated OnTriggerStay calls in one frame act once.
+        // Resets the once-per-frame guard, then checks Space here: a key press lasts one frame,
+        // which may have no physics step to send OnTriggerStay.
         bOncePerFrame = false;
+        HandleInteraction();
     }
 
     public virtual void OnTriggerEnter(Collider col)
@@ -34,7 +36,6 @@ public class InteractionObject : MonoBehaviour
     public virtual void OnTriggerStay(Collider col)
     {
         SetPlayerObject(col);// redunndancy
-        HandleInteraction();
     }
     public virtual void OnTriggerExit(Collider col)
     {

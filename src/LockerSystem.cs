@@ -18,7 +18,8 @@ public class LockerSystem : InteractionObject
     // Update is called once per frame
     void Update()
     {
-
+        // Space lasts one frame, which may have no physics step to send OnTriggerStay.
+        HandleInteraction();
     }
     public override void OnTriggerEnter(Collider col)
     {
@@ -27,7 +28,6 @@ public class LockerSystem : InteractionObject
     public override void OnTriggerStay(Collider col)
     {
         SetPlayerObject(col);// redunndancy
-        HandleInteraction();
     }
     public override void OnTriggerExit(Collider col)
     {

@@ -26,7 +26,8 @@ public class SnowMan : InteractionObject {
     // Update is called once per frame
     void Update()
     {
-
+        // Space lasts one frame, which may have no physics step to send OnTriggerStay.
+        HandleInteraction();
     }
     public override void OnTriggerEnter(Collider col)
     {
@@ -35,7 +36,6 @@ public class SnowMan : InteractionObject {
     public override void OnTriggerStay(Collider col)
     {
         SetPlayerObject(col);// redunndancy
-        HandleInteraction();
     }
     public override void OnTriggerExit(Collider col)
     {

@@ -122,7 +122,7 @@ public class JobTests : SceneTest
 
         GameObject objPlayer = MakePlayer(0, 0);
         Play(1);
-        Play(1, KeyCode.Space);
+        PlayShortFrame(KeyCode.Space);
         Assert.Equal(1, Count("Interaction"));
 
         objPlayer.transform.position = new Vector3(5, 0, 0);
@@ -142,7 +142,7 @@ public class JobTests : SceneTest
         Play(1, KeyCode.Space);
         Assert.False(desk.bPushed);
 
-        Play(1);
+        PlayShortFrame();
         Assert.True(desk.bPushed);
         Assert.Equal(new Vector3(0, 1, 0), desk.transform.position);
         Assert.Equal(new Vector3(0, 0, 0), desk.offSetAmount.transform.position);
@@ -184,7 +184,7 @@ public class JobTests : SceneTest
         locker.musicObj = MakeLayer("LockerMusic", 50, 1);
         MakePlayer(0, 0);
         Play(1);
-        Play(1, KeyCode.Space);
+        PlayShortFrame(KeyCode.Space);
         Assert.True(locker.objDelete == null);
         Assert.True(locker.musicObj.bUnlocked);
 
@@ -219,7 +219,7 @@ public class JobTests : SceneTest
         snowman.fOffsetY = 0.25f;
         snowman.myMusic = MakeLayer("SnowMusic", 50, 1);
         Play(1);
-        Play(1, KeyCode.Space);
+        PlayShortFrame(KeyCode.Space);
         Assert.True(snowman.objEnable.activeSelf);
         Assert.Equal(new Vector3(11.5f, 4, 5.25f), snowman.Head.transform.position);
         Assert.Equal(new Vector2(2, 1), snowman.renderer.material.mainTextureScale);

@@ -17,6 +17,7 @@ public abstract class SceneTest
     protected SceneTest()
     {
         Application.Quit();
+        Time.fixedDeltaTime = 0.125f;
         Application.sceneBuilders = new List<System.Action> { () => { }, () => { }, () => { } };
         System.Console.SetOut(output);
     }
@@ -26,11 +27,17 @@ public abstract class SceneTest
         return output.ToString().Split(sText).Length - 1;
     }
 
-    // Frames of a quarter second, an exact binary step.
+    // Frames of a quarter second, an exact binary step, each with two physics steps.
     protected static void Play(int nFrames, params KeyCode[] keys)
     {
         for (int i = 0; i < nFrames; i++)
             Application.PlayFrame(0.25f, keys);
+    }
+
+    // Half a physics step: after whole frames, a frame that has no trigger messages.
+    protected static void PlayShortFrame(params KeyCode[] keys)
+    {
+        Application.PlayFrame(0.0625f, keys);
     }
 
     protected static GameObject Make(string sName, float x, float y)

@@ -11,6 +11,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; internal set; }
+        public static float fixedDeltaTime { get; set; } = 0.02f;
     }
 
     public static class Input
@@ -62,6 +63,7 @@ namespace UnityEngine
     public static class Application
     {
         static int nPendingLevel = -1;
+        static float fPhysicsTime;
         static HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
@@ -82,11 +84,13 @@ namespace UnityEngine
             started.Clear();
             touching.Clear();
             nPendingLevel = -1;
+            fPhysicsTime = 0;
             Input.Hold();
         }
 
-        // For hosts: one frame with these keys held: Start, trigger messages, Update, then the end
-        // of the frame.
+        // For hosts: one frame with these keys held: Start, trigger messages at each physics step of
+        // Time.fixedDeltaTime that the frame completes (a short frame may have none), Update, then the
+        // end of the frame.
         public static void PlayFrame(float deltaTime, params KeyCode[] keys)
         {
             Time.deltaTime = deltaTime;
@@ -103,25 +107,28 @@ namespace UnityEngine
                 }
             }
 
-            // Two colliders overlap when their objects are at most the sum of their radii apart; a
-            // pair sends messages when one is a trigger and one of the objects has a Rigidbody.
-            Collider[] colliders = Object.FindObjectsOfType<Collider>();
-            HashSet<(Collider, Collider)> nowTouching = new HashSet<(Collider, Collider)>();
-            for (int i = 0; i < colliders.Length; i++)
+            for (fPhysicsTime += deltaTime; fPhysicsTime >= Time.fixedDeltaTime; fPhysicsTime -= Time.fixedDeltaTime)
             {
-                for (int j = i + 1; j < colliders.Length; j++)
+                // Two colliders overlap when their objects are at most the sum of their radii apart; a
+                // pair sends messages when one is a trigger and one of the objects has a Rigidbody.
+                Collider[] colliders = Object.FindObjectsOfType<Collider>();
+                HashSet<(Collider, Collider)> nowTouching = new HashSet<(Collider, Collider)>();
+                for (int i = 0; i < colliders.Length; i++)
                 {
-                    Collider a = colliders[i], b = colliders[j];
-                    if ((a.isTrigger || b.isTrigger) && (a.rigidbody != null || b.rigidbody != null) && a.gameObject != b.gameObject
-                        && (a.transform.position - b.transform.position).magnitude <= a.radius + b.radius)
-                        nowTouching.Add((a, b));
+                    for (int j = i + 1; j < colliders.Length; j++)
+                    {
+                        Collider a = colliders[i], b = colliders[j];
+                        if ((a.isTrigger || b.isTrigger) && (a.rigidbody != null || b.rigidbody != null) && a.gameObject != b.gameObject
+                            && (a.transform.position - b.transform.position).magnitude <= a.radius + b.radius)
+                            nowTouching.Add((a, b));
+                    }
                 }
+                foreach ((Collider a, Collider b) in nowTouching)
+                    SendTrigger(touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter", a, b);
+                foreach ((Collider a, Collider b) in touching.Except(nowTouching))
+                    SendTrigger("OnTriggerExit", a, b);
+                touching = nowTouching;
             }
-            foreach ((Collider a, Collider b) in nowTouching)
-                SendTrigger(touching.Contains((a, b)) ? "OnTriggerStay" : "OnTriggerEnter", a, b);
-            foreach ((Collider a, Collider b) in touching.Except(nowTouching))
-                SendTrigger("OnTriggerExit", a, b);
-            touching = nowTouching;
 
             foreach (MonoBehaviour behaviour in Object.FindObjectsOfType<MonoBehaviour>().Where(b => started.Contains(b)))
                 behaviour.Message("Update");
