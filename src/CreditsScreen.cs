@@ -69,10 +69,9 @@ public class CreditsScreen : MonoBehaviour {
                 else
                 {
                     // Scroll speed is 1300/12, about 108 units per second upward.
-                    float fConst = 1300.0F;
-                    Vector3 vScrollAmount = new Vector3(0, fConst, 0) * (1/12.0f);
+                    Vector3 vScrollAmount = new Vector3(0, 1300.0F, 0) * (1/12.0f);
 
-                    objCredits.gameObject.transform.Translate(vScrollAmount * Time.deltaTime);
+                    objCredits.transform.Translate(vScrollAmount * Time.deltaTime);
 
 
                         // Once the credits rise to y 1000 in world space, the first scene reloads.

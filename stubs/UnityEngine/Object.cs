@@ -77,7 +77,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; internal set; }
-        public GameObject gameObject { get { return this; } }
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
         public bool activeSelf { get { return bActive; } }
         public bool activeInHierarchy
