@@ -49,10 +49,10 @@ public class MainMenuScript : MonoBehaviour
                     bUp = true;
 
 
-            foreach (Text colour in playImage)
+            foreach (Text playText in playImage)
             {
 
-                colour.color = new Vector4(colour.color.r, colour.color.g, colour.color.b, bCurrentValue);
+                playText.color = new Vector4(playText.color.r, playText.color.g, playText.color.b, bCurrentValue);
 
             }
 
